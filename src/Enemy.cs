@@ -1,0 +1,71 @@
+using UnityEngine;
+
+public class Enemy : MonoBehaviour
+{
+
+   [SerializeField] int scoreperhit = 20;
+   [SerializeField] int enemyHealth = 12;
+    [SerializeField] float timer = 1000f;
+    [SerializeField] GameObject enemyvfx;
+    [SerializeField] GameObject enemysfx;
+    [SerializeField] GameObject ouchfx;
+
+    ScoreBoard scoreBoard;
+    GameObject adult;
+
+    // Start is called before the first frame update
+   void Start()
+    {
+        scoreBoard = FindObjectOfType<ScoreBoard>();
+        adult = GameObject.FindWithTag("vfx");
+
+        // A kinematic Rigidbody without gravity lets this object receive trigger and particle
+        // collisions without being moved by physics.
+        Rigidbody rb = gameObject.AddComponent<Rigidbody>();
+        rb.useGravity = false;
+        rb.isKinematic = true;
+        // Kill runs after timer seconds even if never hit, which also adds score.
+        Invoke("Kill", timer);
+    }
+
+    void OnParticleCollision(GameObject other){
+        ProcessHit();
+    }
+
+    /// <summary>
+    /// Every particle collision costs one health, so with 12 health the twelfth hit drops it to 0
+    /// and kills.
+    /// </summary>
+    void ProcessHit()
+    {
+       Debug.Log("im hit");
+       Ouch();
+        if(enemyHealth < 1){
+            Kill();
+        }
+    }
+
+    void Kill()
+    {
+       scoreBoard.IncreaceScore(scoreperhit);
+        GetComponent<MeshRenderer>().enabled = false;
+       // The object is destroyed 0.3 seconds later; hits arriving before then can call Kill again
+       // and add score again.
+       Invoke("Yahoo", 0.3f);
+       GameObject VFX = Instantiate(enemyvfx,transform.position, Quaternion.identity);
+       var scream = Instantiate(enemysfx,transform.position, Quaternion.identity);
+       VFX.transform.parent = adult.transform;
+       
+    }
+
+   void Yahoo(){
+        Destroy(gameObject);
+    }
+
+    void Ouch()
+    {
+        var owe = Instantiate(ouchfx,transform.position, Quaternion.identity);
+       owe.transform.parent = adult.transform;
+       enemyHealth -=1;
+    }
+}
