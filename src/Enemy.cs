@@ -24,7 +24,7 @@ public class Enemy : MonoBehaviour
         Rigidbody rb = gameObject.AddComponent<Rigidbody>();
         rb.useGravity = false;
         rb.isKinematic = true;
-        // Kill runs after timer seconds even if never hit, which also adds score.
+        // Kill runs after timer seconds even if never hit.
         Invoke("Kill", timer);
     }
 
@@ -39,6 +39,7 @@ public class Enemy : MonoBehaviour
     void ProcessHit()
     {
        Debug.Log("im hit");
+       scoreBoard.IncreaceScore(scoreperhit);
        Ouch();
         if(enemyHealth < 1){
             Kill();
@@ -47,10 +48,8 @@ public class Enemy : MonoBehaviour
 
     void Kill()
     {
-       scoreBoard.IncreaceScore(scoreperhit);
         GetComponent<MeshRenderer>().enabled = false;
-       // The object is destroyed 0.3 seconds later; hits arriving before then can call Kill again
-       // and add score again.
+       // The object is destroyed 0.3 seconds later; hits arriving before then can call Kill again.
        Invoke("Yahoo", 0.3f);
        GameObject VFX = Instantiate(enemyvfx,transform.position, Quaternion.identity);
        var scream = Instantiate(enemysfx,transform.position, Quaternion.identity);
