@@ -36,6 +36,7 @@ public static class Program
         {
             var enemy = new GameObject(name);
             enemy.AddComponent<MeshRenderer>();
+            enemy.AddComponent<BoxCollider>();
             Set(enemy.AddComponent<Enemy>(), "enemyvfx", explosion, "enemysfx", explosion, "ouchfx", spark);
         }
     }
@@ -48,9 +49,9 @@ public static class Program
         {
             var pair = word.Split('=');
             if (word.StartsWith("hit:"))
-                touches += () => GameObject.Find(word[4..])?.SendMessage("OnParticleCollision", GameObject.Find("Laser1"));
+                touches += () => Touch(word[4..], "OnParticleCollision", GameObject.Find("Laser1"));
             else if (word == "crash")
-                touches += Crash;
+                touches += () => Touch("Ship", "OnTriggerEnter", new BoxCollider());
             else if (pair[0] == "dt")
                 dt = float.Parse(pair[1]);
             else
@@ -64,11 +65,12 @@ public static class Program
             $"score={score} scene={string.Join(",", Loop.objects.Select(g => g.name))}";
     }
 
-    static void Crash()
+    // Unity sends collisions only to an object whose collider is on.
+    static void Touch(string name, string message, object other)
     {
-        var collider = GameObject.Find("Ship").GetComponent<BoxCollider>();
-        if (collider.enabled)
-            collider.gameObject.SendMessage("OnTriggerEnter", new BoxCollider());
+        var collider = GameObject.Find(name)?.GetComponent<Collider>();
+        if (collider?.enabled == true)
+            collider.gameObject.SendMessage(message, other);
     }
 
     // An object kept out of the scene, to be instantiated.

@@ -29,6 +29,7 @@ public class CollisionHandler : MonoBehaviour
         vfx.transform.parent = adult.transform;
 
         GetComponent<MeshRenderer>().enabled = false;
+        GetComponent<BoxCollider>().enabled = false;
 
         Invoke("vanish", 0.3f);
         // The level reloads after loadDelay seconds; any trigger contact starts this, with no

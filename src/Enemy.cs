@@ -49,7 +49,8 @@ public class Enemy : MonoBehaviour
     void Kill()
     {
         GetComponent<MeshRenderer>().enabled = false;
-       // The object is destroyed 0.3 seconds later; hits arriving before then can call Kill again.
+       GetComponent<Collider>().enabled = false;
+       // The object is destroyed 0.3 seconds later.
        Invoke("Yahoo", 0.3f);
        GameObject VFX = Instantiate(enemyvfx,transform.position, Quaternion.identity);
        var scream = Instantiate(enemysfx,transform.position, Quaternion.identity);

@@ -40,10 +40,11 @@ public class JobTests
         Assert.True(enemy.GetComponent<MeshRenderer>().enabled);
         Assert.Contains("score=240 ", Program.Run("hit:Enemy1"));
         Assert.False(enemy.GetComponent<MeshRenderer>().enabled);
+        Assert.Contains("score=240 ", Program.Run("hit:Enemy1"));
         Assert.Equal(1, UnderEffects("Explosion"));
         Program.Run("dt=0.3");
         Assert.Null(GameObject.Find("Enemy1"));
-        Program.Run("dt=2.6");
+        Program.Run("dt=2.5");
         Assert.Equal(1, UnderEffects("Explosion"));
         Program.Run("dt=0.2");
         Assert.Equal(0, UnderEffects("Explosion") + UnderEffects("Spark"));
