@@ -51,14 +51,14 @@ public class Enemy : MonoBehaviour
         GetComponent<MeshRenderer>().enabled = false;
        GetComponent<Collider>().enabled = false;
        // The object is destroyed 0.3 seconds later.
-       Invoke("Yahoo", 0.3f);
+       Invoke("DestroyEnemy", 0.3f);
        GameObject VFX = Instantiate(enemyvfx,transform.position, Quaternion.identity);
        var scream = Instantiate(enemysfx,transform.position, Quaternion.identity);
        VFX.transform.parent = adult.transform;
        
     }
 
-   void Yahoo(){
+   void DestroyEnemy(){
         Destroy(gameObject);
     }
 
