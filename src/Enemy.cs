@@ -53,7 +53,7 @@ public class Enemy : MonoBehaviour
        // The object is destroyed 0.3 seconds later.
        Invoke("DestroyEnemy", 0.3f);
        GameObject VFX = Instantiate(enemyvfx,transform.position, Quaternion.identity);
-       var scream = Instantiate(enemysfx,transform.position, Quaternion.identity);
+       Instantiate(enemysfx,transform.position, Quaternion.identity);
        VFX.transform.parent = adult.transform;
        
     }
@@ -64,8 +64,8 @@ public class Enemy : MonoBehaviour
 
     void Ouch()
     {
-        var owe = Instantiate(ouchfx,transform.position, Quaternion.identity);
-       owe.transform.parent = adult.transform;
+        var vfx = Instantiate(ouchfx,transform.position, Quaternion.identity);
+       vfx.transform.parent = adult.transform;
        enemyHealth -=1;
     }
 }
