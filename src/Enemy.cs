@@ -11,13 +11,13 @@ public class Enemy : MonoBehaviour
     [SerializeField] GameObject ouchfx;
 
     ScoreBoard scoreBoard;
-    GameObject adult;
+    GameObject vfxParent;
 
     // Start is called before the first frame update
    void Start()
     {
         scoreBoard = FindObjectOfType<ScoreBoard>();
-        adult = GameObject.FindWithTag("vfx");
+        vfxParent = GameObject.FindWithTag("vfx");
 
         // A kinematic Rigidbody without gravity lets this object receive trigger and particle
         // collisions without being moved by physics.
@@ -54,7 +54,7 @@ public class Enemy : MonoBehaviour
        Invoke("DestroyEnemy", 0.3f);
        GameObject VFX = Instantiate(enemyvfx,transform.position, Quaternion.identity);
        Instantiate(enemysfx,transform.position, Quaternion.identity);
-       VFX.transform.parent = adult.transform;
+       VFX.transform.parent = vfxParent.transform;
        
     }
 
@@ -65,7 +65,7 @@ public class Enemy : MonoBehaviour
     void Ouch()
     {
         var vfx = Instantiate(ouchfx,transform.position, Quaternion.identity);
-       vfx.transform.parent = adult.transform;
+       vfx.transform.parent = vfxParent.transform;
        enemyHealth -=1;
     }
 }
